@@ -1,0 +1,134 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using CrystalDecisions.Windows.Forms;
+using CrystalDecisions.CrystalReports.Engine;
+using GardaLin.Core.Properties;
+using Microsoft.Win32;
+
+namespace GardaLin.Core
+{
+    public partial class Viewer : Form
+    {
+        private ReportDocument _report;
+        /// <summary>
+        /// A single key under the current user is shared by all preview windows, so the last window
+        /// to close sets what the next one restores.
+        /// </summary>
+        private readonly string REG_KEY = @"Software\Example Software\Example Report Viewer\Forms\Preview";
+
+        public Viewer()
+        {
+            InitializeComponent();
+            // Runs after InitializeComponent so that crViewer exists for Zoom and the saved bounds
+            // replace the designer values.
+            RestoreSettings();
+        }
+
+        public string ReportTitle
+        {
+            get { return crViewer.ReportTitle; }
+            set 
+            {
+                crViewer.ReportTitle = value;
+                Text = value;
+            }
+        }
+
+        public ExportFormatFlags AllowedFormats
+        {
+            get { return crViewer.AllowedFormats; }
+            set { crViewer.AllowedFormats = value; }
+        }
+
+        public void SetReportSource(ReportDocument report)
+        {
+            _report = report;
+            crViewer.ReportSource = report;
+        }
+
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            try
+            {
+                // The report is disposed before the settings are saved, so an exception here also
+                // skips SaveSettings. Exceptions are swallowed so the window still closes.
+                if(_report!=null)
+                {
+                    _report.Dispose();
+                }
+                SaveSettings();
+            }
+            catch(Exception)
+            {
+                //ne rien faire
+                //L'instance pourrait ne plus exister !
+            }
+            base.OnClosing(e);
+        }
+
+        private void Viewer_KeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                // Escape reaches the form even when the viewer has focus, because KeyPreview is
+                // on.
+                if (e.KeyCode == Keys.Escape)
+                {
+                    Close();
+                }
+            }
+            catch(Exception ex)
+            {
+                ShorError(ex.Message);
+            }  
+        }
+
+        private void SaveSettings()
+        {
+            RegistryKey k = Registry.CurrentUser.CreateSubKey(REG_KEY);
+            // A minimized state is never saved. Bounds are saved only in the Normal state, so a
+            // maximized window keeps the bounds stored earlier. The zoom is always saved.
+            if (WindowState != FormWindowState.Minimized)
+            {
+                k.SetValue("WindowState", (int)WindowState,RegistryValueKind.DWord);
+                if (WindowState == FormWindowState.Normal)
+                {
+                    k.SetValue("Left", this.Left, RegistryValueKind.DWord);
+                    k.SetValue("Top", this.Top, RegistryValueKind.DWord);
+                    k.SetValue("Width", this.Width, RegistryValueKind.DWord);
+                    k.SetValue("Height", this.Height, RegistryValueKind.DWord);
+                }
+            }
+            k.SetValue("ZoomLevel", this.crViewer.GetZoomFactor(), RegistryValueKind.DWord);
+        }
+
+        private void RestoreSettings()
+        {
+            int zoom = 100;
+            RegistryKey k = Registry.CurrentUser.OpenSubKey(REG_KEY);
+            if (k != null)
+            {
+                // Missing values default to 0. The int casts expect DWORD values, which is what
+                // SaveSettings writes. Of the window states, only Maximized is restored.
+                Left = (int)k.GetValue("Left", 0);
+                Top = (int)k.GetValue("Top", 0);
+                Width = (int)k.GetValue("Width", 0);
+                Height = (int)k.GetValue("Height", 0);
+                if ((FormWindowState)k.GetValue("WindowState", 0) == FormWindowState.Maximized)
+                {
+                    WindowState = FormWindowState.Maximized;
+                }
+                zoom = (int)k.GetValue("ZoomLevel", zoom);
+                
+            }
+            // Without a saved key, the zoom stays at 100.
+            crViewer.Zoom(zoom);
+        }
+
+        private void ShorError(string message)
+        {
+            MessageBox.Show(message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+    }
+}
