@@ -462,7 +462,7 @@ namespace GardaLin.Core
         /// Zoom is reapplied before the page changes. Values of zero or less mean nothing is
         /// pending.
         /// </summary>
-        private void PageChanging(object source, NavigateEventArgs e)
+        private void PageChanging(object source, CrystalDecisions.Windows.Forms.NavigateEventArgs e)
         {
             //Lorsqu'on navigue vers une autre page, on applique le facteur de zoom actuellement sélectionné
 

@@ -256,7 +256,7 @@ namespace GardaLin.Core
             _report.PrintOptions.PrinterName = PrinterNameOrDefault;
             _report.PrintOptions.DissociatePageSizeAndPrinterPaperSize = AutoScale;
             _report.PrintOptions.PaperSize = (PaperSize)paperSize;
-            _report.PrintOptions.PaperOrientation = paperOrientation;
+            _report.PrintOptions.PaperOrientation = (PaperOrientation)paperOrientation;
             _report.PrintOptions.CustomPaperSource = PrinterHelper.GetPaperSource(PrinterNameOrDefault, PaperSource);
             _report.PrintToPrinter(copyCount, collated, startPage, endPage);
         }
