@@ -1,0 +1,49 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GardaLin.Core.Tests
+{
+    /// <summary>Report files, tables and PDF text for the tests.</summary>
+    internal static class Files
+    {
+        /// <summary>Writes a report file; body holds its children, size its page in twips.</summary>
+        public static string Report(string body, int width = 10800, int height = 14400, string printer = "")
+        {
+            string file = Path.Combine(Path.GetTempPath(), "GardaLinTest" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".rpt");
+            File.WriteAllText(file, string.Format(
+                "<Report Title=\"Commandes\" Comments=\"Liste\" PrinterName=\"{0}\" PageContentWidth=\"{1}\" " +
+                "PageContentHeight=\"{2}\" LeftMargin=\"720\" RightMargin=\"720\" TopMargin=\"720\" BottomMargin=\"720\">{3}</Report>",
+                printer, width, height, body));
+            return file;
+        }
+
+        public static DataTable Table(string name, int rows)
+        {
+            var t = new DataTable(name);
+            t.Columns.Add(name + "Id", typeof(int));
+            t.Columns.Add("Libelle", typeof(string));
+            for (int i = 1; i <= rows; i++)
+            {
+                t.Rows.Add(i, name + " " + i);
+            }
+            return t;
+        }
+
+        public static string PdfText(string pdf)
+        {
+            var p = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            string text = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return text;
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace GardaLin.Core.Tests
+{
+    /// <summary>Prints to the cups-pdf queue PDF, the default printer (README).</summary>
+    public class PrintTests
+    {
+        /// <summary>The folder named by Out in cups-pdf.conf, where each job becomes a PDF.</summary>
+        internal static string OutFolder()
+        {
+            string line = File.ReadAllLines("/etc/cups/cups-pdf.conf").First(l => l.StartsWith("Out "));
+            return line.Substring(4).Trim().Replace("${HOME}", Environment.GetEnvironmentVariable("HOME"));
+        }
+
+        /// <summary>Runs print, then waits (30 s at most) for the new, complete PDF it leads to.</summary>
+        internal static string PrintedPdf(Action print)
+        {
+            string folder = OutFolder();
+            var before = new HashSet<string>(Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0]);
+            print();
+            for (int i = 0; i < 60; i++)
+            {
+                Thread.Sleep(500);
+                string pdf = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").FirstOrDefault(f => !before.Contains(f)) : null;
+                if (pdf != null && File.ReadAllText(pdf).TrimEnd().EndsWith("%%EOF"))
+                {
+                    return pdf;
+                }
+            }
+            throw new TimeoutException("cups-pdf wrote no PDF in " + folder);
+        }
+
+        [Fact]
+        public void PrintBestSizeAutomaticOrientationOfWidePageIsLandscape()
+        {
+            string pdf;
+            using (var r = new Report())
+            {
+                r.Open(Files.Report("<Table Name=\"Commandes\"/>", 14400, 10800));
+                r.AddData(Files.Table("Commandes", 3), "Commandes");
+                r.PaperSize = -1;
+                pdf = PrintedPdf(() => r.Print());
+            }
+            Match size = Regex.Match(Pdfinfo(pdf), @"Page size:\s+([\d.]+) x ([\d.]+)");
+            Assert.True(double.Parse(size.Groups[1].Value) > double.Parse(size.Groups[2].Value), Pdfinfo(pdf));
+            Assert.Contains("Commandes 3", Files.PdfText(pdf));
+        }
+
+        [Fact]
+        public void BestPaperSizeFitsThePageOrFallsBackToDefault()
+        {
+            using (var r = new Report())
+            {
+                r.Open(Files.Report("", 10800, 14400));
+                Assert.Equal(1, r.GetBestPaperSize());
+                r.Open(Files.Report("", 1440 * 100, 1440 * 100));
+                Assert.Equal(0, r.GetBestPaperSize());
+            }
+        }
+
+        internal static string Pdfinfo(string pdf)
+        {
+            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdfinfo", "\"" + pdf + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            string text = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return text;
+        }
+    }
+}
