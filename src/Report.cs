@@ -261,12 +261,33 @@ namespace GardaLin.Core
             _report.PrintToPrinter(copyCount, collated, startPage, endPage);
         }
 
+        /// <summary>
+        /// Shows a print dialog set to the report's printer, or the default one, and to the given
+        /// copies, collation and pages; on OK prints to the printer and with the values chosen.
+        /// </summary>
         public void PrintWithDialog(int copyCount, bool collated, int startPage, int endPage)
         {
-            MessageBox.Show(string.Format("PrintWithDialog({0}, {1}, {2}, {3}) cant be called, this method is not already implemented",copyCount,collated, startPage, endPage),
-                            ReportTitle, 
-                            MessageBoxButtons.OK, 
-                            MessageBoxIcon.Information);
+            using (PrintDialog d = new PrintDialog())
+            {
+                d.UseEXDialog = true;
+                d.AllowSomePages = true;
+                d.PrinterSettings = PrinterHelper.GetPrinterSettings(PrinterNameOrDefault);
+                d.PrinterSettings.Copies = (short)copyCount;
+                d.PrinterSettings.Collate = collated;
+                if (startPage > 0 || endPage > 0)
+                {
+                    d.PrinterSettings.PrintRange = System.Drawing.Printing.PrintRange.SomePages;
+                    d.PrinterSettings.FromPage = startPage;
+                    d.PrinterSettings.ToPage = endPage;
+                }
+                if (d.ShowDialog() == DialogResult.OK)
+                {
+                    PrinterName = d.PrinterSettings.PrinterName;
+                    bool somePages = d.PrinterSettings.PrintRange == System.Drawing.Printing.PrintRange.SomePages;
+                    Print(d.PrinterSettings.Copies, d.PrinterSettings.Collate,
+                          somePages ? d.PrinterSettings.FromPage : 0, somePages ? d.PrinterSettings.ToPage : 0);
+                }
+            }
         }
 
         public void Show()

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace GardaLin.Core.Tests
@@ -50,6 +51,37 @@ namespace GardaLin.Core.Tests
             Match size = Regex.Match(Pdfinfo(pdf), @"Page size:\s+([\d.]+) x ([\d.]+)");
             Assert.True(double.Parse(size.Groups[1].Value) > double.Parse(size.Groups[2].Value), Pdfinfo(pdf));
             Assert.Contains("Commandes 3", Files.PdfText(pdf));
+        }
+
+        [Fact]
+        public void PrintWithDialogPrintsWhatTheDialogConfirms()
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault();
+                Button ok = dialog == null ? null : Buttons(dialog).FirstOrDefault(b => b.Text == "OK");
+                if (ok != null)
+                {
+                    timer.Stop();
+                    ok.PerformClick();
+                }
+            };
+            string pdf;
+            using (var r = new Report())
+            {
+                r.Open(Files.Report("<Table Name=\"Commandes\"/>", 10800, 2400));
+                r.AddData(Files.Table("Commandes", 25), "Commandes");
+                timer.Start();
+                pdf = PrintedPdf(() => r.PrintWithDialog(1, false, 2, 2));
+            }
+            Assert.Contains("Commandes 15", Files.PdfText(pdf));
+            Assert.DoesNotContain("Commandes 5\n", Files.PdfText(pdf));
+        }
+
+        private static IEnumerable<Button> Buttons(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => (c is Button b ? new[] { b } : new Button[0]).Concat(Buttons(c)));
         }
 
         [Fact]
