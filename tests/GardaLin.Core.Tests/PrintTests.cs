@@ -16,7 +16,7 @@ namespace GardaLin.Core.Tests
         internal static string OutFolder()
         {
             string line = File.ReadAllLines("/etc/cups/cups-pdf.conf").First(l => l.StartsWith("Out "));
-            return line.Substring(4).Trim().Replace("${HOME}", Environment.GetEnvironmentVariable("HOME"));
+            return line.Substring(4).Trim().Replace("${HOME}", Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
         }
 
         /// <summary>Runs print, then waits (30 s at most) for the new, complete PDF it leads to.</summary>
@@ -94,6 +94,19 @@ namespace GardaLin.Core.Tests
                 r.Open(Files.Report("", 1440 * 100, 1440 * 100));
                 Assert.Equal(0, r.GetBestPaperSize());
             }
+        }
+
+        [Fact]
+        public void PrinterHelperFallsBackToTheDefaultPrinterAndFindsPaper()
+        {
+            Assert.Equal("PDF", PrinterHelper.GetPrinterNameOrDefault(""));
+            Assert.Equal("PDF", new Report().DefaultPrinterName);
+            Assert.True(PrinterHelper.IsDefaultPrinter("PDF"));
+            Assert.Equal(1, PrinterHelper.GetPaperSizeByRawKind("PDF", 1).RawKind);
+            Assert.Null(PrinterHelper.GetPaperSizeByRawKind("PDF", 12345));
+            Assert.Null(PrinterHelper.GetPaperSource("PDF", ""));
+            Assert.Null(PrinterHelper.GetPaperSource("PDF", "Aucune"));
+            Assert.StartsWith("GardaLin.Core,", new CoreInfo().AssemblyFullName);
         }
 
         internal static string Pdfinfo(string pdf)

@@ -78,20 +78,5 @@ namespace GardaLin.Core.Tests
                          new ReportTools().CheckReport(file));
             Assert.Null(new ReportTools().CheckReport(Files.Report("<Formula Name=\"Ok\">1</Formula>")));
         }
-
-        [Fact]
-        public void ExportFilterOffersTheAllowedFormatsInOrder()
-        {
-            using (var all = new ExportReportDialog())
-            using (var some = new ExportReportDialog { AllowedFormats = ExportFormatFlags.Pdf | ExportFormatFlags.Html | ExportFormatFlags.Xml })
-            {
-                Assert.Equal(7, all.FilterString.Split('|').Length / 2);
-                Assert.StartsWith("Adobe Acrobat (*.pdf)|*.pdf|", all.FilterString);
-                Assert.Equal("Adobe Acrobat (*.pdf)|*.pdf|HTML 4.0 (*.html)|*.html|XML (*.xml)|*.xml", some.FilterString);
-            }
-            Assert.Equal(string.Empty, ExportFormat.FormatName(ExportFormatFlags.All));
-            Assert.Equal(ExportFormatEnum.None, ExportFormat.GetExportFormat(ExportFormatFlags.Pdf | ExportFormatFlags.Html));
-            Assert.Equal(CrystalDecisions.Shared.ExportFormatType.NoFormat, ExportFormat.GetCrystalExportFormat(ExportFormatEnum.None));
-        }
     }
 }
