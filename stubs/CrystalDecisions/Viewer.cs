@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Windows.Forms;
 using CrystalDecisions.CrystalReports.Engine;
 
@@ -146,7 +147,7 @@ namespace CrystalDecisions.Windows.Forms
             {
                 dlg.AllowSomePages = true;
                 dlg.UseEXDialog = true;
-                if (!string.IsNullOrEmpty(report.PrintOptions.PrinterName))
+                if (PrinterSettings.InstalledPrinters.Cast<string>().Contains(report.PrintOptions.PrinterName))
                 {
                     dlg.PrinterSettings.PrinterName = report.PrintOptions.PrinterName;
                 }

@@ -36,7 +36,13 @@ namespace GardaLin.Core.Tests
 
         public static string PdfText(string pdf)
         {
-            var p = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -")
+            return Poppler("pdftotext", pdf, " -");
+        }
+
+        /// <summary>What a poppler tool prints for a PDF.</summary>
+        public static string Poppler(string tool, string pdf, string more = "")
+        {
+            var p = Process.Start(new ProcessStartInfo(tool, "\"" + pdf + "\"" + more)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true

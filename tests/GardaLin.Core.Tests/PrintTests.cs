@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -48,8 +49,8 @@ namespace GardaLin.Core.Tests
                 r.PaperSize = -1;
                 pdf = PrintedPdf(() => r.Print());
             }
-            Match size = Regex.Match(Pdfinfo(pdf), @"Page size:\s+([\d.]+) x ([\d.]+)");
-            Assert.True(double.Parse(size.Groups[1].Value) > double.Parse(size.Groups[2].Value), Pdfinfo(pdf));
+            Match size = Regex.Match(Files.Poppler("pdfinfo", pdf), @"Page size:\s+([\d.]+) x ([\d.]+)");
+            Assert.True(double.Parse(size.Groups[1].Value, CultureInfo.InvariantCulture) > double.Parse(size.Groups[2].Value, CultureInfo.InvariantCulture), Files.Poppler("pdfinfo", pdf));
             Assert.Contains("Commandes 3", Files.PdfText(pdf));
         }
 
@@ -107,18 +108,6 @@ namespace GardaLin.Core.Tests
             Assert.Null(PrinterHelper.GetPaperSource("PDF", ""));
             Assert.Null(PrinterHelper.GetPaperSource("PDF", "Aucune"));
             Assert.StartsWith("GardaLin.Core,", new CoreInfo().AssemblyFullName);
-        }
-
-        internal static string Pdfinfo(string pdf)
-        {
-            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdfinfo", "\"" + pdf + "\"")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            });
-            string text = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            return text;
         }
     }
 }
