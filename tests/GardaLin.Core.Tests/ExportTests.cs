@@ -17,28 +17,25 @@ namespace GardaLin.Core.Tests
         {
             string target = Path.Combine(Path.GetTempPath(), "GardaLinExport" + System.Guid.NewGuid().ToString("N"));
             int offered = 0;
-            var timer = new Timer { Interval = 300 };
-            timer.Tick += (s, e) =>
+            Files.OnDialog(dialog =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault();
-                List<Control> controls = dialog == null ? new List<Control>() : All(dialog).ToList();
+                List<Control> controls = Files.All(dialog).ToList();
                 ComboBox types = controls.OfType<ComboBox>().FirstOrDefault(c => c.Text.StartsWith("Adobe"));
                 if (types != null)
                 {
-                    timer.Stop();
                     offered = types.Items.Count;
                     types.SelectedIndex = 1;
                     controls.OfType<ComboBox>().First(c => c.Text == "Commandes").Text = target;
                     controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
                 }
-            };
+                return types != null;
+            });
             string file;
             using (var r = new Report())
             {
                 r.Open(Files.Report("<Table Name=\"Commandes\"/>"));
                 r.AddData(Files.Table("Commandes", 2), "Commandes");
                 r.OfficeExportAllowed = false;
-                timer.Start();
                 file = r.ExportWithDialog();
             }
             Assert.Equal(3, offered);
@@ -59,11 +56,6 @@ namespace GardaLin.Core.Tests
             Assert.Equal(string.Empty, ExportFormat.FormatName(ExportFormatFlags.All));
             Assert.Equal(ExportFormatEnum.None, ExportFormat.GetExportFormat(ExportFormatFlags.Pdf | ExportFormatFlags.Html));
             Assert.Equal(CrystalDecisions.Shared.ExportFormatType.NoFormat, ExportFormat.GetCrystalExportFormat(ExportFormatEnum.None));
-        }
-
-        private static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
     }
 }

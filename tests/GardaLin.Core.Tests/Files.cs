@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -32,6 +35,36 @@ namespace GardaLin.Core.Tests
                 t.Rows.Add(i, name + " " + i);
             }
             return t;
+        }
+
+        /// <summary>
+        /// From a timer on the UI thread, hands the first open form that is not a Viewer to act
+        /// until act returns true; a form still open after 15 s is closed, so no test hangs.
+        /// </summary>
+        public static Timer OnDialog(Func<Form, bool> act)
+        {
+            int ticks = 0;
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => !(x is Viewer));
+                if (f != null && act(f))
+                {
+                    timer.Stop();
+                }
+                else if (f != null && ++ticks > 50)
+                {
+                    timer.Stop();
+                    f.Close();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        public static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         public static string PdfText(string pdf)

@@ -57,32 +57,24 @@ namespace GardaLin.Core.Tests
         [Fact]
         public void PrintWithDialogPrintsWhatTheDialogConfirms()
         {
-            var timer = new System.Windows.Forms.Timer { Interval = 300 };
-            timer.Tick += (s, e) =>
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault();
-                Button ok = dialog == null ? null : Buttons(dialog).FirstOrDefault(b => b.Text == "OK");
-                if (ok != null)
-                {
-                    timer.Stop();
-                    ok.PerformClick();
-                }
-            };
             string pdf;
             using (var r = new Report())
             {
                 r.Open(Files.Report("<Table Name=\"Commandes\"/>", 10800, 2400));
                 r.AddData(Files.Table("Commandes", 25), "Commandes");
-                timer.Start();
+                Files.OnDialog(f => Click(f, "OK"));
                 pdf = PrintedPdf(() => r.PrintWithDialog(1, false, 2, 2));
             }
             Assert.Contains("Commandes 15", Files.PdfText(pdf));
             Assert.DoesNotContain("Commandes 5\n", Files.PdfText(pdf));
         }
 
-        private static IEnumerable<Button> Buttons(Control parent)
+        /// <summary>Mono's print dialog is a managed form: its OK button has no DialogResult.</summary>
+        private static bool Click(Form dialog, string text)
         {
-            return parent.Controls.Cast<Control>().SelectMany(c => (c is Button b ? new[] { b } : new Button[0]).Concat(Buttons(c)));
+            Button b = Files.All(dialog).OfType<Button>().FirstOrDefault(x => x.Text == text);
+            b?.PerformClick();
+            return b != null;
         }
 
         [Fact]

@@ -45,20 +45,14 @@ namespace GardaLin.Core.Tests
         private static string Enter(CrViewer v, string box, string text)
         {
             string message = null;
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
+            Timer timer = Files.OnDialog(f =>
             {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => !(x is Viewer));
-                if (f != null)
-                {
-                    timer.Stop();
-                    // Mono's message box paints its text: read it from the form's string fields.
-                    message = string.Join(" ", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-                                               .Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f)));
-                    f.Close();
-                }
-            };
-            timer.Start();
+                // Mono's message box paints its text: read it from the form's string fields.
+                message = string.Join(" ", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                                           .Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f)));
+                f.Close();
+                return true;
+            });
             Get<ToolStripTextBox>(v, box).Text = text;
             v.GetType().GetMethod(box + "_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance)
              .Invoke(v, new object[] { Get<ToolStripTextBox>(v, box), new KeyPressEventArgs('\r') });
