@@ -80,10 +80,10 @@ namespace CrystalDecisions.CrystalReports.Engine
                         Database.Tables.Add(new Table(name));
                         break;
                     case "TextObject":
-                        ReportDefinition.ReportObjects.Add(new TextObject(name, c.Value));
+                        ReportDefinition.ReportObjects.Add(new TextObject(c.Value));
                         break;
                     case "FieldHeadingObject":
-                        ReportDefinition.ReportObjects.Add(new FieldHeadingObject(name, c.Value));
+                        ReportDefinition.ReportObjects.Add(new FieldHeadingObject(c.Value));
                         break;
                     case "Formula":
                         DataDefinition.FormulaFields.Add(new FormulaFieldDefinition(name, c.Value));
@@ -346,23 +346,21 @@ namespace CrystalDecisions.CrystalReports.Engine
 
     public abstract class ReportObject
     {
-        protected ReportObject(string name, ReportObjectKind kind)
+        protected ReportObject(ReportObjectKind kind)
         {
-            Name = name;
             Kind = kind;
         }
 
-        public string Name { get; private set; }
         public ReportObjectKind Kind { get; private set; }
     }
 
     public class TextObject : ReportObject
     {
-        internal TextObject(string name, string text) : this(name, text, ReportObjectKind.TextObject)
+        internal TextObject(string text) : this(text, ReportObjectKind.TextObject)
         {
         }
 
-        protected TextObject(string name, string text, ReportObjectKind kind) : base(name, kind)
+        protected TextObject(string text, ReportObjectKind kind) : base(kind)
         {
             Text = text;
         }
@@ -372,7 +370,7 @@ namespace CrystalDecisions.CrystalReports.Engine
 
     public class FieldHeadingObject : TextObject
     {
-        internal FieldHeadingObject(string name, string text) : base(name, text, ReportObjectKind.FieldHeadingObject)
+        internal FieldHeadingObject(string text) : base(text, ReportObjectKind.FieldHeadingObject)
         {
         }
     }

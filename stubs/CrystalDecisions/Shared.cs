@@ -5,15 +5,11 @@ namespace CrystalDecisions.Shared
     public enum ExportFormatType
     {
         NoFormat = 0,
-        CrystalReport = 1,
-        RichText = 2,
         WordForWindows = 3,
         Excel = 4,
         PortableDocFormat = 5,
-        HTML32 = 6,
         HTML40 = 7,
         ExcelRecord = 8,
-        EditableRTF = 10,
         Xml = 12,
         CharacterSeparatedValues = 13
     }
@@ -21,12 +17,7 @@ namespace CrystalDecisions.Shared
     /// <summary>Paper sizes; the value is the printer's raw paper kind, 0 the printer's default.</summary>
     public enum PaperSize
     {
-        DefaultPaperSize = 0,
-        PaperLetter = 1,
-        PaperLegal = 5,
-        PaperA3 = 8,
-        PaperA4 = 9,
-        PaperA5 = 11
+        DefaultPaperSize = 0
     }
 
     public enum PaperOrientation
@@ -38,11 +29,7 @@ namespace CrystalDecisions.Shared
 
     public enum ReportObjectKind
     {
-        FieldObject = 1,
         TextObject = 2,
-        LineObject = 3,
-        BoxObject = 4,
-        SubreportObject = 5,
         FieldHeadingObject = 11
     }
 

@@ -15,14 +15,6 @@ namespace CrystalDecisions.Windows.Forms
 
     public class NavigateEventArgs : EventArgs
     {
-        internal NavigateEventArgs(int currentPageNumber, int newPageNumber)
-        {
-            CurrentPageNumber = currentPageNumber;
-            NewPageNumber = newPageNumber;
-        }
-
-        public int CurrentPageNumber { get; private set; }
-        public int NewPageNumber { get; private set; }
         public bool Handled { get; set; }
     }
 
@@ -187,7 +179,7 @@ namespace CrystalDecisions.Windows.Forms
             {
                 return;
             }
-            var e = new NavigateEventArgs(d.CurrentPageNumber, pageNumber);
+            var e = new NavigateEventArgs();
             Navigate?.Invoke(this, e);
             if (e.Handled)
             {
