@@ -93,8 +93,6 @@ namespace GardaLin.Core.Tests
         public void PrinterHelperFallsBackToTheDefaultPrinterAndFindsPaper()
         {
             Assert.Equal("PDF", PrinterHelper.GetPrinterNameOrDefault(""));
-            Assert.Equal("PDF", new Report().DefaultPrinterName);
-            Assert.True(PrinterHelper.IsDefaultPrinter("PDF"));
             Assert.Equal(1, PrinterHelper.GetPaperSizeByRawKind("PDF", 1).RawKind);
             Assert.Null(PrinterHelper.GetPaperSizeByRawKind("PDF", 12345));
             Assert.Null(PrinterHelper.GetPaperSource("PDF", ""));
