@@ -66,7 +66,7 @@ namespace CrystalDecisions.Windows.Forms
                 pageView.Open(value as ReportDocument, pendingZoomLevel);
                 if (pageView.Document != null)
                 {
-                    PageChanged?.Invoke(this, EventArgs.Empty);
+                    OnPageChanged();
                 }
             }
         }
@@ -186,6 +186,11 @@ namespace CrystalDecisions.Windows.Forms
                 return;
             }
             d.CurrentPageNumber = pageNumber;
+            OnPageChanged();
+        }
+
+        internal void OnPageChanged()
+        {
             PageChanged?.Invoke(this, EventArgs.Empty);
         }
     }
@@ -213,7 +218,7 @@ namespace CrystalDecisions.Windows.Forms
             tabControl.TabPages.Clear();
             if (report != null)
             {
-                tabControl.TabPages.Add(new DocumentControl(report, zoomLevel));
+                tabControl.TabPages.Add(new DocumentControl(viewer, report, zoomLevel));
                 ZoomingFactorChanged();
             }
         }
@@ -291,9 +296,11 @@ namespace CrystalDecisions.Windows.Forms
         private const int Gap = 10;
         private readonly PageControl pageControl;
         private readonly ReportDocument report;
+        private readonly CrystalReportViewer viewer;
 
-        internal DocumentControl(ReportDocument report, int zoomLevel)
+        internal DocumentControl(CrystalReportViewer viewer, ReportDocument report, int zoomLevel)
         {
+            this.viewer = viewer;
             this.report = report;
             Text = "Main Report";
             AutoScroll = true;
@@ -359,7 +366,10 @@ namespace CrystalDecisions.Windows.Forms
             base.OnResize(e);
             if (ZoomLevel == 1 || ZoomLevel == 2)
             {
+                // A fitted page gets a new scale with the page area's size, e.g. when the window is
+                // first shown; the viewer raises PageChanged so that its listeners read it again.
                 ApplyZoom();
+                viewer.OnPageChanged();
             }
         }
     }

@@ -125,6 +125,11 @@ namespace GardaLin.Core.Tests
             Assert.Equal(150, v.GetZoomFactor());
             Assert.Equal(150, v.GetZoomScale());
             Assert.Equal(new Rectangle(40, 30, 700, 500), v.FindForm().Bounds);
+            Get<ToolStripMenuItem>(v, "zoomFullPageMenuItem").PerformClick();
+            v.FindForm().Close();
+            v = Show();
+            Assert.Equal(2, v.GetZoomFactor());
+            Assert.Equal(v.GetZoomScale() + "%", Get<ToolStripTextBox>(v, "zoomTextBox").Text);
         }
     }
 }
