@@ -12,7 +12,7 @@ namespace GardaLin.Core
 {
     /// <summary>
     /// Owns one ReportDocument. Data tables are registered by name and bound on the first print,
-    /// preview or export after each AddData.
+    /// preview or export after each AddData or Open.
     /// </summary>
     public class Report : IDisposable
     {
@@ -185,6 +185,7 @@ namespace GardaLin.Core
             }
             _report = new ReportDocument();
             _report.Load(ReportFile);
+            _reportDataSourceAffected = false;
 
             PrinterName = _report.PrintOptions.PrinterName;
             // Print options are in twips, 1440 per inch, so this gives hundredths of an inch. For
@@ -357,7 +358,7 @@ namespace GardaLin.Core
 
 
         /// <summary>
-        /// Repeated output reuses the bound tables until AddData is called again.
+        /// Repeated output reuses the bound tables until AddData or Open is called again.
         /// </summary>
         private void EnsureDataSource()
         {

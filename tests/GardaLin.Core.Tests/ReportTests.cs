@@ -32,11 +32,14 @@ namespace GardaLin.Core.Tests
                 r.AddData(Files.Table("Commandes", 2), "Commandes");
                 r.AddData(Files.Table("Lignes", 1), "Lignes");
                 r.CreatePdf(pdf);
+                r.Open(Files.Report("<Table Name=\"Lignes\"/>"));
+                r.CreatePdf(pdf + "2");
             }
             string text = Files.PdfText(pdf);
             Assert.Contains("Commandes 2", text);
             Assert.Contains("Lignes 1", text);
             Assert.DoesNotContain("ClientsId", text);
+            Assert.Contains("Lignes 1", Files.PdfText(pdf + "2"));
         }
 
         [Fact]
