@@ -302,8 +302,8 @@ namespace GardaLin.Core
         }
 
         /// <summary>
-        /// Data is bound before the viewer gets the document. The viewer disposes this same
-        /// ReportDocument when it closes.
+        /// Data is bound before the viewer gets the document. The viewer shows this same
+        /// ReportDocument and leaves it open when it closes; Dispose releases it.
         /// </summary>
         private Viewer CreateDialog()
         {

@@ -10,7 +10,6 @@ namespace GardaLin.Core
 {
     public partial class Viewer : Form
     {
-        private ReportDocument _report;
         /// <summary>
         /// A single key under the current user is shared by all preview windows, so the last window
         /// to close sets what the next one restores.
@@ -43,7 +42,6 @@ namespace GardaLin.Core
 
         public void SetReportSource(ReportDocument report)
         {
-            _report = report;
             crViewer.ReportSource = report;
         }
 
@@ -51,12 +49,9 @@ namespace GardaLin.Core
         {
             try
             {
-                // The report is disposed before the settings are saved, so an exception here also
-                // skips SaveSettings. Exceptions are swallowed so the window still closes.
-                if(_report!=null)
-                {
-                    _report.Dispose();
-                }
+                // The document is left open: it belongs to the Report that opened it, which can
+                // still print or export it and disposes it. Exceptions are swallowed so the window
+                // still closes.
                 SaveSettings();
             }
             catch(Exception)

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -31,9 +32,9 @@ namespace GardaLin.Core.Tests
         }
 
         /// <summary>Shows a report of three pages (ten lines a page) and returns its CrViewer.</summary>
-        private CrViewer Show()
+        private CrViewer Show(Report report = null)
         {
-            var report = new Report();
+            report = report ?? new Report();
             report.Open(Files.Report("<Table Name=\"T\"/>", 10800, 2400));
             report.AddData(Files.Table("T", 25), "T");
             report.Show();
@@ -130,6 +131,18 @@ namespace GardaLin.Core.Tests
             v = Show();
             Assert.Equal(2, v.GetZoomFactor());
             Assert.Equal(v.GetZoomScale() + "%", Get<ToolStripTextBox>(v, "zoomTextBox").Text);
+        }
+
+        [Fact]
+        public void ClosingThePreviewLeavesTheReportToExport()
+        {
+            string pdf = Path.GetTempFileName();
+            using (var report = new Report())
+            {
+                Show(report).FindForm().Close();
+                report.CreatePdf(pdf);
+            }
+            Assert.Contains("T 25", Files.PdfText(pdf));
         }
     }
 }
