@@ -80,6 +80,8 @@ namespace GardaLin.Core
             }
             set
             {
+                //Le nombre de pages mémorisé est celui de l'ancien rapport : il sera relu
+                _lastPageNumberInternal = -1;
                 base.ReportSource = value;
             }
         }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using CrystalDecisions.CrystalReports.Engine;
 using Microsoft.Win32;
 using Xunit;
 
@@ -91,6 +92,11 @@ namespace GardaLin.Core.Tests
             AssertPage(v, 3);
             Assert.Contains("n'est pas une valeur numérique", Enter(v, "numPageTextBox", "x"));
             AssertPage(v, 3);
+            var onePage = new ReportDocument();
+            onePage.Load(Files.Report(""));
+            v.ReportSource = onePage;
+            Assert.Equal(" / 1", Get<ToolStripLabel>(v, "lastPageLabel").Text);
+            Assert.False(Get<ToolStripButton>(v, "nextPageButton").Enabled);
         }
 
         [Fact]
