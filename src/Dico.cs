@@ -115,7 +115,7 @@ namespace GardaLin.Core
 					return ProcessText(libelle, codeText[0]);
 				}
 			}
-			// Also reached when no row matches, since ExecuteScalar then returns null.
+			// Also reached when no row matches or its label is null.
 			return codeText;
 		}
 
@@ -136,8 +136,8 @@ namespace GardaLin.Core
 			_cmd.Parameters[0].Value = codeText;
 			_cmd.Parameters[1].Value = codeLangue;
 
-			// Retourne le résultat
-			return (string)_cmd.ExecuteScalar();
+			// Retourne le résultat (null si aucune ligne ou si le libellé est DBNull)
+			return _cmd.ExecuteScalar() as string;
 		}
 
 		/// <summary> 
