@@ -239,8 +239,9 @@ namespace GardaLin.Core
         /// </summary>
         public override void Zoom(int ZoomLevel)
         {
-            _requestedZoomFactor = ZoomLevel;
             base.Zoom(ZoomLevel);
+            //Après base.Zoom, car son événement ViewZoom efface le facteur mémorisé
+            _requestedZoomFactor = ZoomLevel;
         }
 
         /// <summary>

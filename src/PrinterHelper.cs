@@ -165,10 +165,9 @@ namespace GardaLin.Core
                     continue;
                 }
 
-                // Replaces the current pick if either side is shorter, not both. For example,
-                // after 900x1200, a 1000x1100 paper still replaces it, so the result depends on
-                // the order the sizes are listed.
-                if (ret == null || plmin < ret.Lower() || plmax < ret.Higher())
+                // Keeps the paper with the smallest area, whatever the order the sizes are listed.
+                // For example, 900x1200 is kept over 1000x1100, before or after it.
+                if (ret == null || plmin * plmax < ret.Lower() * ret.Higher())
                 {
                     ret = paperSize;
                 }

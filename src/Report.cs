@@ -77,8 +77,9 @@ namespace GardaLin.Core
 
         /// <summary>
         /// Strips a leading "formula" keyword, then "=", then one surrounding pair of double
-        /// quotes. For example, Formula = "Total" gives Total, which is the text SetFormulaText
-        /// stores. Returns null when no formula has that name.
+        /// quotes, and turns doubled quotes back into one. For example, Formula = "Total" gives
+        /// Total, which is the text SetFormulaText stores. Returns null when no formula has that
+        /// name.
         /// </summary>
         public string GetFormulaText(string formulaName)
         {
@@ -102,21 +103,21 @@ namespace GardaLin.Core
                 {
                     t = t.Substring(0, t.Length - 1);
                 }
-                return t;
+                return t.Replace("\"\"", "\"");
             }
             return null;
         }
 
         /// <summary>
-        /// Stores the text as a quoted string literal. Unknown formula names are ignored without
-        /// error.
+        /// Stores the text as a quoted string literal, each double quote in it doubled. Unknown
+        /// formula names are ignored without error.
         /// </summary>
         public void SetFormulaText(string formulaName, string text)
         {
             FormulaFieldDefinition f = GetFormula(formulaName);
             if(f != null)
             {
-                f.Text = string.Format("Formula = \"{0}\"", text);
+                f.Text = string.Format("Formula = \"{0}\"", (text ?? string.Empty).Replace("\"", "\"\""));
             }
         }
 
@@ -449,7 +450,7 @@ namespace GardaLin.Core
                     {
                         t.Append("Formula = ");
                     }
-                    t.Append("\"" + dico.GetLibelle(f.Name, codeLangue) + "\"");
+                    t.Append("\"" + dico.GetLibelle(f.Name, codeLangue).Replace("\"", "\"\"") + "\"");
                     f.Text = t.ToString();
                 }
             }

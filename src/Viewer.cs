@@ -96,6 +96,7 @@ namespace GardaLin.Core
                 }
             }
             k.SetValue("ZoomLevel", this.crViewer.GetZoomFactor(), RegistryValueKind.DWord);
+            k.Close();
         }
 
         private void RestoreSettings()
@@ -104,18 +105,19 @@ namespace GardaLin.Core
             RegistryKey k = Registry.CurrentUser.OpenSubKey(REG_KEY);
             if (k != null)
             {
-                // Missing values default to 0. The int casts expect DWORD values, which is what
+                // Missing values, as when the window was only ever closed maximized, keep the
+                // designer's bounds. The int casts expect DWORD values, which is what
                 // SaveSettings writes. Of the window states, only Maximized is restored.
-                Left = (int)k.GetValue("Left", 0);
-                Top = (int)k.GetValue("Top", 0);
-                Width = (int)k.GetValue("Width", 0);
-                Height = (int)k.GetValue("Height", 0);
+                Left = (int)k.GetValue("Left", Left);
+                Top = (int)k.GetValue("Top", Top);
+                Width = (int)k.GetValue("Width", Width);
+                Height = (int)k.GetValue("Height", Height);
                 if ((FormWindowState)k.GetValue("WindowState", 0) == FormWindowState.Maximized)
                 {
                     WindowState = FormWindowState.Maximized;
                 }
                 zoom = (int)k.GetValue("ZoomLevel", zoom);
-                
+                k.Close();
             }
             // Without a saved key, the zoom stays at 100.
             crViewer.Zoom(zoom);
