@@ -32,7 +32,7 @@ namespace GardaLin.Core.Tests
             return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
-        /// <summary>Shows a report of three pages (ten lines a page) and returns its CrViewer.</summary>
+        /// <summary>Opens three pages (ten lines a page) in report, or a new one, shows them and returns the CrViewer.</summary>
         private CrViewer Show(Report report = null)
         {
             report = report ?? new Report();
