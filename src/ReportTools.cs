@@ -17,13 +17,13 @@ namespace GardaLin.Core
                 var reportDocumentName = System.IO.Path.GetFileNameWithoutExtension(fileName);
                 report.Load(fileName);
                 var errors = new List<string>();
-                errors.AddRange(AnalizeFormulas(reportDocumentName, report));
+                errors.AddRange(AnalyzeFormulas(reportDocumentName, report));
 
                 foreach (ReportDocument sub in report.Subreports)
                 {
                     // Subreport errors are tagged as file[subreport] so they can be told apart
                     // from the main report's errors.
-                    errors.AddRange(AnalizeFormulas(reportDocumentName + "[" + sub.Name + "]", sub));
+                    errors.AddRange(AnalyzeFormulas(reportDocumentName + "[" + sub.Name + "]", sub));
                 }
 
                 if (errors.Count > 0)
@@ -35,7 +35,7 @@ namespace GardaLin.Core
             return null;
         }
 
-        private List<string> AnalizeFormulas(string reportName, ReportDocument rpt)
+        private List<string> AnalyzeFormulas(string reportName, ReportDocument rpt)
         {
             var errors = new List<string>();
 

@@ -75,7 +75,7 @@ namespace GardaLin.Core
             }
             catch(Exception ex)
             {
-                ShorError(ex.Message);
+                ShowError(ex.Message);
             }  
         }
 
@@ -123,7 +123,7 @@ namespace GardaLin.Core
             crViewer.Zoom(zoom);
         }
 
-        private void ShorError(string message)
+        private void ShowError(string message)
         {
             MessageBox.Show(message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
