@@ -576,12 +576,12 @@ namespace GardaLin.Core
         {
             if (_tabControl != null && _tabControl.SelectedIndex >= 0 && _tabControl.SelectedIndex < _tabControl.TabCount)
             {
-                //Accès à l'objet PageView du contrôle
+                //Accès à l'objet PageControl du contrôle
                 //Accès à l'objet TabPage du contrôle
-                var pageView = ((DocumentControl)_tabControl.GetControl(_tabControl.SelectedIndex)).GetPageControl();
+                var pageControl = ((DocumentControl)_tabControl.GetControl(_tabControl.SelectedIndex)).GetPageControl();
 
                 //ZoomingScale peut retourner par exemple 0.99 ou 1.01, mais on souhaite retourner un integer
-                return (int)Math.Round(pageView.ZoomingScale * 100f, 0);
+                return (int)Math.Round(pageControl.ZoomingScale * 100f, 0);
             }
             return 0;
         }
