@@ -338,7 +338,7 @@ namespace GardaLin.Core
         {
             //Champ : No de page
 
-            if (e.KeyChar == 13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 SetPageNumber(((ToolStripTextBox)sender).Text);
                 e.Handled = true;
@@ -420,7 +420,7 @@ namespace GardaLin.Core
         {
             //Champ : Zoom
 
-            if (e.KeyChar == 13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 ChangeZoom(((ToolStripTextBox)sender).Text);
                 e.Handled = true;
